@@ -57,10 +57,9 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(original.name);
 			copy.active = original.active;
+			copy.transform.parent = parent;
 			copy.transform.local = original.transform.local;
 			copy.transform.angle = original.transform.angle;
-			copy.transform.up = parent;
-			parent?.children.Add(copy.transform);
 			copies[original] = copy;
 			copies[original.transform] = copy.transform;
 			foreach (Component c in original.components.Where(c => !(c is Transform)))
