@@ -119,27 +119,24 @@ public static class Program
 		controller.bodyMovementDeadzone = 0.2f;
 		controller.weapon = Make<Weapon>("Turret", root.transform);
 		move.tower = controller.weapon.transform;
-		controller.weapon.firePoint = Place("FirePoint", 0, 2);
-		controller.weapon.firePoint.parent = move.tower;
-		controller.weapon.aimPoint = Place("AimPoint", 0, 3);
-		controller.weapon.aimPoint.parent = move.tower;
+		controller.weapon.firePoint = Place("FirePoint", 0, 2, move.tower);
+		controller.weapon.aimPoint = Place("AimPoint", 0, 3, move.tower);
 		controller.weapon.projectilePrefab = projectile;
 		controller.weapon.cooldown = 1;
 		controller.weapon.shotSound = controller.weapon.gameObject.AddComponent<AudioSource>();
 		return controller;
 	}
 
-	static Transform Place(string name, float x, float z)
+	static Transform Place(string name, float x, float z, Transform parent = null)
 	{
 		Transform place = new GameObject(name).transform;
 		place.position = new Vector3(x, 0, z);
+		place.parent = parent;
 		return place;
 	}
 
 	static T Make<T>(string name, Transform parent = null) where T : Component, new()
 	{
-		GameObject part = new GameObject(name);
-		part.transform.parent = parent;
-		return part.AddComponent<T>();
+		return Place(name, 0, 0, parent).gameObject.AddComponent<T>();
 	}
 }
