@@ -42,6 +42,7 @@ public class AIController : TankController {
 		
 		if(Vector3.Distance(transform.position, playerPosition) < minDistance)
 		{
+			moveScript.MoveTank(Vector3.zero);
 			return;
 		}
 		

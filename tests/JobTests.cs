@@ -238,6 +238,16 @@ public class JobTests
 			Assert.True(Vector3.Angle(enemy.moveScript.body.forward, toPlayer) < 10);
 			Assert.True(Vector3.Angle(enemy.moveScript.tower.forward, toPlayer) < 10);
 		}
+
+		// Inside minDistance of the last sample the tank stops and its engine falls silent.
+		AIController near = Enemies[0];
+		level.player.GetComponent<TankHealth>().health = 1000;
+		level.player.transform.position = near.transform.position + near.moveScript.body.forward * 3;
+		Application.Run(2);
+		Vector3 stopped = near.transform.position;
+		Application.Run(0.5f);
+		Assert.True(Vector3.Distance(near.transform.position, stopped) < 0.01f);
+		Assert.Equal(0f, near.moveScript.moveSound.volume);
 	}
 
 	[Fact]
