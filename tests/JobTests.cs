@@ -72,7 +72,7 @@ public class JobTests
 		health.maxHealth = 120;
 		health.Damage(70);
 		Enemies[0].GetComponent<TankHealth>().Damage(1);
-		Application.Run(0.02f);
+		Application.Run(Time.deltaTime);
 		Assert.Equal("6 / 7", level.enemyCountLabel.text);
 		Assert.Equal("25 %", level.playerHealth.text);
 	}
@@ -206,7 +206,7 @@ public class JobTests
 		TankHealth enemy = Enemies[0].GetComponent<TankHealth>();
 		enemy.Damage(1);
 		enemy.Damage(1);
-		Application.Run(0.02f);
+		Application.Run(Time.deltaTime);
 		Assert.Equal(2, Enemies.Length);
 		Assert.Equal(2, LevelManager.enemyCount);
 		Assert.Equal(level.spawnPoints[0].position, Assert.Single(Explosions).position);
@@ -283,7 +283,7 @@ public class JobTests
 	public void RLosesTheLevelKeepsItAndReloadsAsMany()
 	{
 		LevelManager level = Begin(-1);
-		Press(KeyCode.R, 0.02f);
+		Press(KeyCode.R, Time.deltaTime);
 		Assert.True(PlayerPrefs.HasKey("level"));
 		Assert.Equal(0, PlayerPrefs.GetInt("level"));
 		Assert.Equal(1, Ads("MainMenu"));
@@ -296,7 +296,7 @@ public class JobTests
 	public void EscapeAsksForAnInterstitialAtMainMenu()
 	{
 		Begin(-1);
-		Press(KeyCode.Escape, 0.02f);
+		Press(KeyCode.Escape, Time.deltaTime);
 		Assert.Equal(1, Ads("MainMenu"));
 	}
 }
